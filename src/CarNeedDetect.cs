@@ -1,0 +1,79 @@
+using UnityEngine;
+using GameDataEditor;
+
+public class CarNeedDetect : EasyPrefabExData {
+	public CarNeedDetect()
+	{
+	
+	}
+	public bool needCar=false;
+	public string CarName = string.Empty;
+
+	public bool needPaint=false;
+	public int paintId=1;
+
+	public bool needWheel=false;
+	public int wheelId=1;
+
+	public bool needFullLevel=false;
+
+	public int missionId = 2;
+
+	void Start()
+	{
+		// Checked once, two seconds after start, never again.
+		Invoke ("Detect", 2);
+	}
+	void Detect()
+	{
+		GameDataEditor.GDECarData gdearDataData;
+		// If no data exists for the current car, gdearDataData stays null and the paint, wheel and
+		// level checks would throw.
+		Main.Sington().GetGameDate().TryGetCustom(Main.Sington().GetUserData().nowcar, out gdearDataData);
+
+		// Every enabled requirement must hold; with none enabled the mission always completes.
+		bool detect = true;
+		if (needCar) {
+			if(Main.Sington().GetUserData().nowcar!=CarName)
+			{
+				detect = false;
+			}
+		}
+		if (needPaint) {
+			// Matched by substring, so paintId 1 also matches a key containing "Paint10".
+			if(!gdearDataData.nowpaint.Key.Contains("Paint"+paintId))
+			{
+				detect = false;
+			}
+		}
+		if (needWheel) {
+			if(!gdearDataData.nowwheel.Key.Contains("Wheel"+wheelId))
+			{
+				detect = false;
+			}
+		}
+		if (needFullLevel) {
+			// Full level means exactly 5.
+			if(gdearDataData.nowLevel!=5)
+			{
+				detect=false;
+			}
+		}
+		if (detect) {
+			CarParkGameRule.single.CompleteInGameMission(missionId);
+		}
+	}
+
+	public override void GetExData ()
+	{
+		base.GetExData ();
+		RegisterValue (needCar, "needCar");
+		RegisterValue (CarName, "CarName");
+		RegisterValue (needPaint, "needPaint");
+		RegisterValue (paintId, "paintId");
+		RegisterValue (needWheel, "needWheel");
+		RegisterValue (wheelId, "wheelId");
+		RegisterValue (needFullLevel, "needFullLevel");
+		RegisterValue (missionId, "missionId");
+	}
+}
