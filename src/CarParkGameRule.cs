@@ -70,6 +70,7 @@ public class CarParkGameRule : MonoBehaviour {
         level = Main.Sington().GetUserData().nowlevel;
         ChangeToLookMain();
         NotificationCenter.DefaultCenter.AddObserver(this, "MissionComplete");
+        NotificationCenter.DefaultCenter.AddObserver(this, "OutSide");
         Invoke("PlayMusic", 0.1f);
 
         if (isFreeMode)
@@ -233,6 +234,11 @@ public class CarParkGameRule : MonoBehaviour {
         Invoke("DeadAndSetCameraFix", 1);
     }
 
+    void OutSide(NotificationCenter.Notification note)
+    {
+        CarDead();
+    }
+
     void DeadAndSetCameraFix()
     {
         // A loose GameObject holds where the car died, so the camera stops following the wrecked
@@ -276,8 +282,8 @@ public class CarParkGameRule : MonoBehaviour {
 
     void PlayMusic()
     {
-        // Resets nowCameraIndex and starts the "InGame" playlist; nowMuiscIndex is not changed.
-        nowCameraIndex = 0;
+        // Starts the "InGame" playlist at the first track.
+        nowMuiscIndex = 0;
         MasterAudio.StartPlaylist("InGame");
     }
 
@@ -530,7 +536,7 @@ public class CarParkGameRule : MonoBehaviour {
 
         int starOffset = 0;
         // Money is paid only for stars above the level's best. Best 1, now 3: 2 × the level's
-        // money. This money is not added to the total below.
+        // money.
         if (starNum > Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars)
         {
             starOffset = starNum - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars;
@@ -539,13 +545,13 @@ public class CarParkGameRule : MonoBehaviour {
         }
 
 
-        // Beating the level always unlocks the next one. This relies on GetNowLevelData returning
-        // data for nowlevel + 1.
-        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+        // Beating the level unlocks the next one, if there is one.
+        if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) != null)
+            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
         uiCtrl.SetWinInfo(b1, b2, b3);
 
-        // Only the mission bonuses b1..b3 are added to the player's money.
-        Main.Sington().GetUserData().money += b1 + b2 + b3;
+        // The mission bonuses b1..b3 and the star money go to the player's money.
+        Main.Sington().GetUserData().money += b1 + b2 + b3 + money;
         DOVirtual.DelayedCall(delayTime, () => { UITween.ShowTween("winOver"); });
         FreshTip();
         DOVirtual.DelayedCall(delayTime + 1, () => {

@@ -43,7 +43,8 @@ public class ContainerArea : MonoBehaviour
 
     public void DoPreAdjust()
     {
-        
+        adjustTrigger.position = container.transform.position;
+        adjustTrigger.eulerAngles = new Vector3(0, container.transform.eulerAngles.y, 0);
     }
 
     /// <summary>

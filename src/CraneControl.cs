@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using JointItems;
+using CnControls;
 
 /// <summary>
 /// Drives the crane body, arm, stretch arm and cord from operator input; while open, cord travel is
@@ -369,7 +370,10 @@ public class CraneControl : MonoBehaviour
     }
     public void UpdateControl()
     {
-       
+            CraneHorizontalNum = CnInputManager.GetAxis(bodyRotationAxisName);
+            craneRotationInput.y = CnInputManager.GetAxis(armRotationAxisName);
+            handerStretchInput.x = CnInputManager.GetAxis(armStretchAxisName);
+            craneCordVerticalNum = CnInputManager.GetAxis(craneCordAxisName);
             if (canControl && inOpenState && inSequenceAtion == false)
             {
                 craneRotationInput.x = CraneHorizontalNum;
@@ -378,14 +382,10 @@ public class CraneControl : MonoBehaviour
 
                 
                 handerStretchInput.x *= handerStretchInputScale.x;
-                // Cord input is taken only when positive and is inverted, so the stored stretch y
-                // keeps its last value otherwise.
-                if (craneCordVerticalNum > 0)
-                {
-                    handerStretchInput.y = craneCordVerticalNum;
-                    handerStretchInput.y = -handerStretchInput.y;
-                    handerStretchInput.y *= handerStretchInputScale.y;
-                }
+                // Cord input is inverted, so a positive axis shortens the cord.
+                handerStretchInput.y = craneCordVerticalNum;
+                handerStretchInput.y = -handerStretchInput.y;
+                handerStretchInput.y *= handerStretchInputScale.y;
 
                 if (Mathf.Abs(craneRotationInput.x) < controlInputMinOffset)
                 {

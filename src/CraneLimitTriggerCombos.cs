@@ -146,7 +146,7 @@ public class CraneLimitTriggerCombos : MonoBehaviour
 
         if (backward != null &&
             backward.hitCount > 0 &&
-            inputY < 0)
+            inputY > 0)
         {
             inputY = 0;
             flag = true;
@@ -165,7 +165,7 @@ public class CraneLimitTriggerCombos : MonoBehaviour
             inputX > 0)
         {
             inputX = 0;
-            flag = false;
+            flag = true;
         }
         if (up != null &&
             up.hitCount > 0 &&

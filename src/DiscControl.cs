@@ -62,10 +62,20 @@ public class DiscControl : MonoBehaviour
 
     void ParkOK_Load(GameObject target)
     {
+        currentCargo = target.GetComponent<CargoBox>();
+        DoAttact();
+        FreshDiscShadow();
+        SetSensor();
     }
 
     void ParkOK_UnLoad(GameObject target)
     {
+        ContainerArea area = target.GetComponentInParent<ContainerArea>();
+        DoUnAttact();
+        area.SetFull(currentCargo);
+        currentCargo = null;
+        FreshDiscShadow();
+        SetSensor();
     }
 
     /// <summary>

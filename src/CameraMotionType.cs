@@ -1,0 +1,7 @@
+/// <summary>
+/// How a SmoothFollowData preset moves the camera.
+/// </summary>
+public enum CameraMotionType
+{
+    Follow
+}

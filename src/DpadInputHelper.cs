@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the direction pad; the game rule switches it off while paused.
+/// </summary>
+public class DpadInputHelper : MonoBehaviour
+{
+}

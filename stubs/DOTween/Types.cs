@@ -1,0 +1,18 @@
+// Stand-in for the DOTween tween engine: a small working replacement written from this project's callers.
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+
+    public enum Ease
+    {
+        Linear,
+        InOutSine,
+        OutBack
+    }
+
+    public enum LoopType
+    {
+        Restart,
+        Yoyo
+    }
+}
