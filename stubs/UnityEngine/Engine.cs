@@ -129,6 +129,8 @@ namespace UnityEngine
 
         internal static void Frame(float seconds)
         {
+            // What the host pressed since the last frame is down during this one.
+            Input.EndFrame();
             Time.Advance(seconds);
             foreach (var mb in Running().Where(m => !m.started).ToArray())
             {
@@ -144,7 +146,6 @@ namespace UnityEngine
             foreach (var mb in Running().ToArray())
                 if (mb.started && mb.enabled && mb.gameObject.Live && !mb.destroyed) Call(mb, "LateUpdate");
             EndOfFrame();
-            Input.EndFrame();
         }
 
         static void RunTimers()

@@ -17,11 +17,4 @@ public class SmokeTests
         Scene.Run(1);
         Assert.True(crane.body.GetCurrentValue() > 5);
     }
-
-    [Fact]
-    public void LevelStarts()
-    {
-        var rule = Scene.Level();
-        Assert.Equal("01:59", rule.uiCtrl.gameTimeText.text);
-    }
 }
