@@ -129,8 +129,7 @@ namespace UnityEngine
 
         internal static void Frame(float seconds)
         {
-            // What the host pressed since the last frame is down during this one.
-            Input.EndFrame();
+            Input.NextFrame();
             Time.Advance(seconds);
             foreach (var mb in Running().Where(m => !m.started).ToArray())
             {
@@ -189,7 +188,8 @@ namespace UnityEngine
             pendingScene = null;
             Application.loadedLevelName = "";
             Time.Reset();
-            Input.EndFrame();
+            Input.NextFrame();
+            Input.NextFrame();
             Random.rng = new System.Random(0);
         }
     }

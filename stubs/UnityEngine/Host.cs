@@ -70,8 +70,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
         public static bool GetMouseButtonDown(int button) => buttons.Contains(button);
 
-        // Input pressed by the host is seen during the next frame only.
-        internal static void EndFrame()
+        // What the host pressed since the last frame is down during this frame only.
+        internal static void NextFrame()
         {
             keys = nextKeys;
             buttons = nextButtons;
