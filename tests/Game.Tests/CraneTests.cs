@@ -183,14 +183,10 @@ public class CraneTests
     {
         Scene.Fresh();
         var crane = Scene.Truck();
-        var type = typeof(CraneControl).Assembly.GetType("CraneOperator");
-        var op = Scene.New("Operator", crane.transform).AddComponent(type);
-        var figure = Scene.Add<AnimatorIKControl>("Figure");
-        var lever = Scene.New("Lever").transform;
-        void Set(string field, object value) => type.GetField(field).SetValue(op, value);
-        Set("craneOperatorAnimator", figure);
-        Set("rotationHandler", lever);
-        Set("handlerAngle", 20f);
+        var op = Scene.Add<CraneOperator>("Operator", crane.transform);
+        var figure = op.craneOperatorAnimator = Scene.Add<AnimatorIKControl>("Figure");
+        var lever = op.rotationHandler = Scene.New("Lever").transform;
+        op.handlerAngle = 20;
         crane.craneRotationInput = new Vector2(0.5f, 0);
         Scene.Run(0.1f);
         Assert.False(figure.gameObject.activeSelf);
