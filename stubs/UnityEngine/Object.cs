@@ -161,15 +161,12 @@ namespace UnityEngine
                 if (awoken && go.Live && this is MonoBehaviour) Engine.Call(this, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => isEnabled && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) => Engine.timers.Add(new Engine.Timer(this, methodName, time, -1));
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.timers.Add(new Engine.Timer(this, methodName, time, repeatRate));
-        public void CancelInvoke() => Engine.timers.RemoveAll(t => t.owner == this);
-        public void CancelInvoke(string methodName) => Engine.timers.RemoveAll(t => t.owner == this && t.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -178,7 +175,6 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
         public static void print(object message) => Debug.Log(message);
     }
 }

@@ -17,10 +17,8 @@ namespace UnityEngine.UI
         public float fillAmount = 1;
     }
 
-    public class Button : MonoBehaviour
-    {
-        public bool interactable = true;
-    }
+    public class Button : MonoBehaviour { }
+
 }
 
 namespace UnityEngine.EventSystems
