@@ -43,12 +43,6 @@ namespace DG.Tweening
             return TweenRunner.Kill(target);
         }
 
-        public static int DOKill(this Material target)
-        {
-            return TweenRunner.Kill(target);
-        }
-
-        // Unclamped, so OutBack can overshoot.
         static Color Lerp(Color a, Color b, float t)
         {
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);

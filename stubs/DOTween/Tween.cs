@@ -82,10 +82,6 @@ namespace DG.Tweening
             {
                 case Ease.InOutSine:
                     return -(Mathf.Cos(Mathf.PI * p) - 1) / 2;
-                case Ease.OutBack:
-                    float s = 1.70158f;
-                    float q = p - 1;
-                    return 1 + (s + 1) * q * q * q + s * q * q;
                 default:
                     return p;
             }

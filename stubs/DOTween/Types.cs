@@ -6,8 +6,7 @@ namespace DG.Tweening
     public enum Ease
     {
         Linear,
-        InOutSine,
-        OutBack
+        InOutSine
     }
 
     public enum LoopType
