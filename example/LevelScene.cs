@@ -169,7 +169,7 @@ public static class LevelScene
         dialog.noButton = New("No", dialog.window.transform);
         dialog.window.SetActive(false);
 
-        Add<BoxCollider>("OutSide", t).gameObject.AddComponent<OutSideTriger>();
+        Trigger("OutSide", t, Vector3.zero).gameObject.AddComponent<OutSideTriger>();
 
         CarParkGameRule rule = Add<CarParkGameRule>("GameRule", t);
         rule.followCamera = follow;

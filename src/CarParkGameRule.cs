@@ -644,6 +644,7 @@ public class CarParkGameRule : MonoBehaviour {
     {
         if (PPSystem.Instance().nowPP > 0)
         {
+            PPSystem.Instance().nowPP -= 1;
             TimeManager.scale = 1;
             Loading.LoadScene(Application.loadedLevelName, "Loading");
         }

@@ -29,8 +29,8 @@ public class FlashLightDetect : EasyPrefabExData {
 		if (CarParkGameRule.single.ingameMission.openLeftFlashTime > leftKeepTime && CarParkGameRule.single.ingameMission.openRightFlashTime>rightKeepTime) {
 			CarParkGameRule.single.CompleteInGameMission(missionId);
 			gameObject.SetActive (false);
-            // The same level 1 tip is started here as in DoubleFlashDetect; the used flag keeps it
-            // from showing twice.
+            // The same level 1 tip is started here as in DoubleFlashDetect; the used flag and the
+            // tip node's active check keep it from showing twice.
             if (Main.Sington().GetUserData().nowlevel == 1)
             {
                 if (GameObject.Find("(Level1Tip3)") && !GameObject.Find("(Level1Tip3)").GetComponent<TipNode>().used)

@@ -28,9 +28,10 @@ public class TipNode : MissionNode {
 
 	/// <summary>
 	/// The tip appears delayTime seconds after start, through Invoke, so a zero delay still waits
-	/// for the next frame.
+	/// for the next frame. A node already started ignores a second start.
 	/// </summary>
 	public override void MissionStart () {
+		if (isActive) return;
 		base.MissionStart ();
 		Invoke ("ShowTip", delayTime);
 	}

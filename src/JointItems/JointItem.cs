@@ -13,6 +13,8 @@ namespace JointItems
         public float currentValue;
         public float targetValue;
 
+        protected bool movingByDirection;
+
         protected Vector3 startPosition;
         protected Quaternion startRotation;
         protected Vector3 startScale;
@@ -36,11 +38,20 @@ namespace JointItems
         }
 
         /// <summary>
-        /// Direction 0 stops where the joint is; otherwise it heads for target within limit.
+        /// Direction 0 stops a joint that moves by a direction where it is, and leaves a target set
+        /// by value in force; otherwise it heads for target within limit.
         /// </summary>
         public void SetActionDirection(int direction, float target)
         {
-            targetValue = direction == 0 ? currentValue : Mathf.Clamp(target, limit.x, limit.y);
+            if (direction != 0)
+            {
+                targetValue = Mathf.Clamp(target, limit.x, limit.y);
+            }
+            else if (movingByDirection)
+            {
+                targetValue = currentValue;
+            }
+            movingByDirection = direction != 0;
         }
 
         public float GetCurrentValue()

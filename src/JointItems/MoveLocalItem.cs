@@ -12,6 +12,7 @@ namespace JointItems
         public void SetTargetValue(float value, bool atOnce = false)
         {
             targetValue = Mathf.Clamp(value, limit.x, limit.y);
+            movingByDirection = false;
             if (atOnce)
             {
                 currentValue = targetValue;

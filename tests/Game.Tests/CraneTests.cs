@@ -6,7 +6,7 @@ public class CraneTests
 {
     static bool Near(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 1e-3f;
 
-    static void Enter(ParkArea area, Component other) => Scene.Enter(area.GetComponentInChildren<ParkTriger>(), other);
+    static void Enter(ParkArea area, Component other) => Scene.Enter(area.GetComponentsInChildren<ParkTriger>()[0], other);
 
     static CraneControl Open()
     {
@@ -76,6 +76,13 @@ public class CraneTests
         Assert.False(Near(cord.transform.position, crane.disc.transform.position));
         Scene.Run(3);
         Assert.True(Near(cord.transform.position, crane.disc.transform.position));
+        // Held past its minimum, the cord is sent back to it whenever it dips below.
+        Scene.Axis(crane.craneCordAxisName, 1);
+        Scene.Run(4);
+        float dipped = cord.GetCurrentValue();
+        Host.Frame(Scene.Step);
+        Assert.Equal(1, Mathf.Max(dipped, cord.GetCurrentValue()));
+        Scene.Axis(crane.craneCordAxisName, 0);
         Scene.Enter(crane.disc.triggerCombos[0].right, Scene.Add<BoxCollider>("Wall"));
         float angle = crane.body.GetCurrentValue();
         Hold(crane.bodyRotationAxisName, 1);
@@ -190,7 +197,7 @@ public class CraneTests
         crane.craneRotationInput = new Vector2(0.5f, 0);
         Scene.Run(0.1f);
         Assert.False(figure.gameObject.activeSelf);
-        Assert.Equal(10, lever.localEulerAngles.x, 0.01);
+        Assert.Equal(10, lever.localRotation.eulerAngles.x, 0.01);
         crane.ChangeControl(false, null);
         Scene.Run(0.1f);
         Assert.True(figure.gameObject.activeSelf);
@@ -208,9 +215,9 @@ public class CraneTests
         Assert.True(Near(Vector3.zero, t.localPosition));
         goods.isUnload = true;
         t.localPosition = Vector3.one;
-        t.localEulerAngles = new Vector3(0, 30, 0);
+        t.localRotation = Quaternion.Euler(0, 30, 0);
         goods.SendMessage("ParkOK", disc.gameObject);
-        Assert.True(Near(Vector3.zero, t.localPosition) && Near(Vector3.zero, t.localEulerAngles));
+        Assert.True(Near(Vector3.zero, t.localPosition) && Near(Vector3.zero, t.localRotation.eulerAngles));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 using Xunit;
@@ -173,14 +174,28 @@ public class LevelTests
         Assert.Equal("Garage", Via(1, r => r.OnLevelSelect()));
         Assert.Equal("Level", Via(1, r => r.OnReset()));
 
-        // No restarts left: the top-up canvas opens, and no top-up succeeds here.
+        // Each restart spends one of three; with none left the top-up canvas opens, and no top-up
+        // succeeds here.
         var rule = Scene.Level();
-        PlayerPrefs.SetInt("PP", 0);
+        foreach (int left in new[] { 2, 1, 0 })
+        {
+            rule.OnReset();
+            Assert.Equal(left, PPSystem.Instance().nowPP);
+            Scene.Run(4.6f);
+            rule = CarParkGameRule.single;
+        }
         rule.OnReset();
-        Object.FindObjectOfType<PPAdderCanvas>().OnWatchAd();
+        var canvas = Object.FindObjectOfType<PPAdderCanvas>();
+        canvas.OnWatchAd();
         Scene.Run(3);
         Assert.Equal("Level", Application.loadedLevelName);
         Assert.NotNull(Object.FindObjectOfType<PPAdderCanvas>());
+        Assert.Equal(0, PPSystem.Instance().nowPP);
+
+        // A top-up that succeeds adds one, which the restart then spends.
+        typeof(PPAdderCanvas).GetMethod("AddSucceed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(canvas, null);
+        Scene.Run(2.1f);
+        Assert.Equal("Loading", Application.loadedLevelName);
         Assert.Equal(0, PPSystem.Instance().nowPP);
     }
 

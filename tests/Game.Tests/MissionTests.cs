@@ -121,6 +121,24 @@ public class MissionTests
         Assert.True(m.star2);
         Assert.False(tip.tip.activeSelf);
         Assert.Equal(1, Time.timeScale);
+
+        // With a delay, the indicators mission finishing before the tip shows does not queue it again.
+        rule = Scene.Level();
+        machine = rule.userCar.GetComponent<CarMachineCtrl>();
+        tip = Tip("(Level1Tip3)", false, 1);
+        Add<DoubleFlashDetect>();
+        Add<FlashLightDetect>(mission: 2);
+        machine.ToggleDoubleFlash();
+        Scene.Run(0.5f);
+        machine.ToggleLeftFlash();
+        machine.ToggleRightFlash();
+        Scene.Run(2.2f);
+        Assert.True(rule.ingameMission.star2 && tip.tip.activeSelf);
+        Scene.Run(1.1f);
+        Host.Click(0);
+        Scene.Run(1.5f);
+        Assert.False(tip.tip.activeSelf);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
