@@ -23,6 +23,17 @@ public class MissionTests
         t.tip = Scene.New("Tip", t.transform);
     });
 
+    // Level 1 with the hazard lights and indicators missions and the "(Level1Tip3)" tip; hazard lights on.
+    static CarMachineCtrl FlashMissions(float tipDelay, out TipNode tip)
+    {
+        var machine = Scene.Level().userCar.GetComponent<CarMachineCtrl>();
+        tip = Tip("(Level1Tip3)", false, tipDelay);
+        Add<DoubleFlashDetect>();
+        Add<FlashLightDetect>(mission: 2);
+        machine.ToggleDoubleFlash();
+        return machine;
+    }
+
     static Transform Find(string name) => GameObject.Find(name).transform;
 
     // Star 1 stays off for a second with the detector added, then comes on a second after act.
@@ -98,13 +109,8 @@ public class MissionTests
     [Fact]
     public void Level1Tip3ShowsOnceAfterTheFlashMissions()
     {
-        var rule = Scene.Level();
-        var m = rule.ingameMission;
-        var machine = rule.userCar.GetComponent<CarMachineCtrl>();
-        var tip = Tip("(Level1Tip3)", false, 0);
-        Add<DoubleFlashDetect>();
-        Add<FlashLightDetect>(mission: 2);
-        machine.ToggleDoubleFlash();
+        var machine = FlashMissions(0, out var tip);
+        var m = CarParkGameRule.single.ingameMission;
         Scene.Run(0.9f);
         Assert.False(m.star1 || tip.tip.activeSelf);
         Scene.Run(0.3f);
@@ -123,17 +129,12 @@ public class MissionTests
         Assert.Equal(1, Time.timeScale);
 
         // With a delay, the indicators mission finishing before the tip shows does not queue it again.
-        rule = Scene.Level();
-        machine = rule.userCar.GetComponent<CarMachineCtrl>();
-        tip = Tip("(Level1Tip3)", false, 1);
-        Add<DoubleFlashDetect>();
-        Add<FlashLightDetect>(mission: 2);
-        machine.ToggleDoubleFlash();
+        machine = FlashMissions(1, out tip);
         Scene.Run(0.5f);
         machine.ToggleLeftFlash();
         machine.ToggleRightFlash();
         Scene.Run(2.2f);
-        Assert.True(rule.ingameMission.star2 && tip.tip.activeSelf);
+        Assert.True(CarParkGameRule.single.ingameMission.star2 && tip.tip.activeSelf);
         Scene.Run(1.1f);
         Host.Click(0);
         Scene.Run(1.5f);
