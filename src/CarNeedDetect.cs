@@ -40,14 +40,14 @@ public class CarNeedDetect : EasyPrefabExData {
 			}
 		}
 		if (needPaint) {
-			// Matched by substring, so paintId 1 also matches a key containing "Paint10".
-			if(!gdearDataData.nowpaint.Key.Contains("Paint"+paintId))
+			// Matched at the key's end, so paintId 1 does not match "Paint10".
+			if(!gdearDataData.nowpaint.Key.EndsWith("Paint"+paintId))
 			{
 				detect = false;
 			}
 		}
 		if (needWheel) {
-			if(!gdearDataData.nowwheel.Key.Contains("Wheel"+wheelId))
+			if(!gdearDataData.nowwheel.Key.EndsWith("Wheel"+wheelId))
 			{
 				detect = false;
 			}

@@ -30,7 +30,7 @@ public class CarParkUICtrl : MonoBehaviour
     public GameObject[] ctrls;
     public TwoStateButton[] cameraButtons;
 
-    
+    Tween closePauseCall;
     
     void Start()
     {
@@ -41,6 +41,10 @@ public class CarParkUICtrl : MonoBehaviour
 
     public  void OpenPause()
     {
+        if (closePauseCall != null)
+        {
+            closePauseCall.Kill();
+        }
         pause.SetActive(true);
         UITween.ShowTween("Pause");
     }
@@ -48,8 +52,8 @@ public class CarParkUICtrl : MonoBehaviour
     { 
         FreashCtrl();
         UITween.HideTween("Pause");
-        // The panel stays active for one second so the hide tween can finish.
-        DOVirtual.DelayedCall(1, () => { pause.SetActive(false); });
+        // The panel stays active for one second so the hide tween can finish, unless reopened.
+        closePauseCall = DOVirtual.DelayedCall(1, () => { pause.SetActive(false); });
     }
 
     public void OpenFail()

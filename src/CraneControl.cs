@@ -307,8 +307,9 @@ public class CraneControl : MonoBehaviour
                     craneItemLocalRotaiton=craneRootItem.localRotation.eulerAngles;
                 }
             // A fully frozen Rigidbody is added while the crane is unparented and removed again on
-            // close.
-            craneRigid= craneRootItem.gameObject.AddComponent<Rigidbody>();
+            // close; an open while already open keeps the one it has.
+            if (craneRigid == null)
+                craneRigid= craneRootItem.gameObject.AddComponent<Rigidbody>();
             craneRigid.constraints = RigidbodyConstraints.FreezeAll;
             
             craneRootItem.SetParent(null);
@@ -361,10 +362,9 @@ public class CraneControl : MonoBehaviour
     public void CloseHandersFinish()
     {
         canControl = false;
+        GetComponent<RCCCarControllerV2>().canControl = true;
         if (closeHandersFinishAction!=null)
         {
-            // Vehicle driving is re-enabled only when a close callback was given.
-            GetComponent<RCCCarControllerV2>().canControl = true;
             closeHandersFinishAction();
         }
     }

@@ -21,6 +21,11 @@ namespace DG.Tweening
         float elapsed;
         bool started;
 
+        public void Kill()
+        {
+            killed = true;
+        }
+
         internal float FullDuration
         {
             get { return loops < 0 ? float.PositiveInfinity : duration * loops; }

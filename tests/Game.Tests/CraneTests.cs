@@ -37,6 +37,7 @@ public class CraneTests
         Assert.False(car.canControl);
         Assert.Null(root.parent);
         Assert.Equal(RigidbodyConstraints.FreezeAll, root.GetComponent<Rigidbody>().constraints);
+        crane.ChangeControl(true, () => calls++);
         Scene.Run(1);
         Assert.Equal(20, crane.hander.GetCurrentValue(), 0.01);
         Assert.Equal(0, crane.discCrodItem.GetCurrentValue());
@@ -51,9 +52,14 @@ public class CraneTests
         Assert.True(Near(new Vector3(10, 2, 0), root.position));
         Assert.False(crane.disc.discShadowRoot.gameObject.activeSelf);
         Scene.Run(3);
-        Assert.True(calls == 2 && car.canControl);
+        Assert.True(calls == 2 && car.canControl && root.GetComponent<Rigidbody>() == null);
         crane.ChangeControl(false, () => calls++);
         Assert.Equal(3, calls);
+        crane.OpenHanders();
+        Scene.Run(3);
+        crane.CloseHanders();
+        Scene.Run(3);
+        Assert.True(car.canControl);
     }
 
     [Fact]

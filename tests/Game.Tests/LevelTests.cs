@@ -160,6 +160,13 @@ public class LevelTests
         Scene.Run(1.1f);
         Assert.False(rule.uiCtrl.pause.activeSelf);
         Assert.Equal("01:58", clock.text);
+        rule.ShowPause();
+        rule.HidePause();
+        rule.ShowPause();
+        Scene.Run(1.1f);
+        Assert.True(rule.uiCtrl.pause.activeSelf);
+        rule.HidePause();
+        Scene.Run(1.1f);
 
         rule.userCar.canControl = false;
         rule.ShowPause();
