@@ -26,10 +26,10 @@ public class CarNeedDetect : EasyPrefabExData {
 	}
 	void Detect()
 	{
-		GameDataEditor.GDECarData gdearDataData;
-		// If no data exists for the current car, gdearDataData stays null and the paint, wheel and
+		GDECarData carData;
+		// If no data exists for the current car, carData stays null and the paint, wheel and
 		// level checks would throw.
-		Main.Sington().GetGameDate().TryGetCustom(Main.Sington().GetUserData().nowcar, out gdearDataData);
+		Main.Sington().GetGameDate().TryGetCustom(Main.Sington().GetUserData().nowcar, out carData);
 
 		// Every enabled requirement must hold; with none enabled the mission always completes.
 		bool detect = true;
@@ -41,20 +41,20 @@ public class CarNeedDetect : EasyPrefabExData {
 		}
 		if (needPaint) {
 			// Matched at the key's end, so paintId 1 does not match "Paint10".
-			if(!gdearDataData.nowpaint.Key.EndsWith("Paint"+paintId))
+			if(!carData.nowpaint.Key.EndsWith("Paint"+paintId))
 			{
 				detect = false;
 			}
 		}
 		if (needWheel) {
-			if(!gdearDataData.nowwheel.Key.EndsWith("Wheel"+wheelId))
+			if(!carData.nowwheel.Key.EndsWith("Wheel"+wheelId))
 			{
 				detect = false;
 			}
 		}
 		if (needFullLevel) {
 			// Full level means exactly 5.
-			if(gdearDataData.nowLevel!=5)
+			if(carData.nowLevel!=5)
 			{
 				detect=false;
 			}

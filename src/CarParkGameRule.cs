@@ -97,10 +97,10 @@ public class CarParkGameRule : MonoBehaviour {
         GameObject usebus = (GameObject)Instantiate(Resources.Load("Bus/" + Main.Sington().GetUserData().nowcar));
         userCar = usebus.GetComponent<RCCCarControllerV2>();
         followCamera.target = usebus.transform;
-        OverrideLanvozaCamera[] cos = usebus.GetComponents<OverrideLanvozaCamera>();
-        for (int i = 0; i < cos.Length; i++)
+        OverrideLanvozaCamera[] cameraOverrides = usebus.GetComponents<OverrideLanvozaCamera>();
+        for (int i = 0; i < cameraOverrides.Length; i++)
         {
-            cos[i].OverrideTargetData(followCamera);
+            cameraOverrides[i].OverrideTargetData(followCamera);
         }
         // Counted once at start; mission points spawned later are not included.
         missionCount = GameObject.FindGameObjectsWithTag("MissionPoint").Length;
@@ -243,10 +243,10 @@ public class CarParkGameRule : MonoBehaviour {
     {
         // A loose GameObject holds where the car died, so the camera stops following the wrecked
         // car. It is never destroyed.
-        GameObject nc = new GameObject();
-        nc.transform.position = userCar.transform.position;
-        nc.transform.eulerAngles = userCar.transform.eulerAngles;
-        followCamera.target = nc.transform;
+        GameObject deadPoint = new GameObject();
+        deadPoint.transform.position = userCar.transform.position;
+        deadPoint.transform.eulerAngles = userCar.transform.eulerAngles;
+        followCamera.target = deadPoint.transform;
         followCamera.ChangeCameraByName("CarBack", true);
         followCamera.nowFollowData.useShake = false;
         ShowOutSideOver();
@@ -565,18 +565,18 @@ public class CarParkGameRule : MonoBehaviour {
 
     public void closeDpadInputHelper()
     {
-        var tlist = FindObjectsOfType<DpadInputHelper>();
-        for (int i = 0; i < tlist.Length; i++)
+        var helpers = FindObjectsOfType<DpadInputHelper>();
+        for (int i = 0; i < helpers.Length; i++)
         {
-            tlist[i].enabled = false;
+            helpers[i].enabled = false;
         }
     }
     public void openDpadInputHelper()
     {
-        var tlist = FindObjectsOfType<DpadInputHelper>();
-        for (int i = 0; i < tlist.Length; i++)
+        var helpers = FindObjectsOfType<DpadInputHelper>();
+        for (int i = 0; i < helpers.Length; i++)
         {
-            tlist[i].enabled = true;
+            helpers[i].enabled = true;
         }
     }
     public void ShowPause()

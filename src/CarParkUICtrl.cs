@@ -82,14 +82,14 @@ public class CarParkUICtrl : MonoBehaviour
 
 
     /// <summary>
-    /// Here h is minutes and m is seconds. 125.7 gives "02:05".
+    /// Minutes and seconds: 125.7 gives "02:05".
     /// </summary>
     public string GetTimeString(float mtime)
     {
-        int h = (int)(mtime / 60);
-        int m = (int)(mtime - h * 60);
+        int minutes = (int)(mtime / 60);
+        int seconds = (int)(mtime - minutes * 60);
 
-        return h.ToString("00") + ":" + m.ToString("00");
+        return minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 
     public void SetWinInfo(int mbonus1, int mbonus2, int mbonus3)
@@ -146,11 +146,11 @@ public class CarParkUICtrl : MonoBehaviour
     {
         // Same minutes:seconds split as GetTimeString. Time left below 0 shows as "00:00" after
         // truncation.
-        int h = (int)(gameRule.time / 60);
-        int m = (int)(gameRule.time - h * 60);
+        int minutes = (int)(gameRule.time / 60);
+        int seconds = (int)(gameRule.time - minutes * 60);
 
 
-        gameTimeText.text = h.ToString("00") + ":" + m.ToString("00");
+        gameTimeText.text = minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 
     
