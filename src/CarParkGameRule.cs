@@ -149,16 +149,16 @@ public class CarParkGameRule : MonoBehaviour {
         car.position = trafficSystem.oldCarPosition;
         // The two lifts (2 before the rotation, 1 after, in local space) drop the car in above the
         // ground, not inside it.
-        car.transform.Translate(0, 2, 0);
+        car.Translate(0, 2, 0);
         car.eulerAngles = trafficSystem.oldCarAngle;
-        car.transform.Translate(0, 1, 0);
+        car.Translate(0, 1, 0);
         if (car.GetComponent<PartyBus>().nowConnetBody != null)
         {
             var nowCab = car.GetComponent<PartyBus>().nowConnetBody;
             // The cab is snapped to the car's Connect child and given the car's rotation so the
             // hitch lines up.
-            nowCab.transform.position = car.transform.FindChild("Connect").transform.position;
-            nowCab.transform.eulerAngles = new Vector3(car.eulerAngles.x, car.eulerAngles.y, car.eulerAngles.z);
+            nowCab.transform.position = car.FindChild("Connect").position;
+            nowCab.transform.eulerAngles = car.eulerAngles;
             nowCab.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
             nowCab.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
@@ -540,7 +540,7 @@ public class CarParkGameRule : MonoBehaviour {
         if (starNum > Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars)
         {
             starOffset = starNum - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars;
-            money = (starNum - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars) * Main.Sington().GetNowLevelData(level).money;
+            money = starOffset * Main.Sington().GetNowLevelData(level).money;
             Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = starNum;
         }
 

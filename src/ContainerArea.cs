@@ -93,7 +93,7 @@ public class ContainerArea : MonoBehaviour
     public void ReplaceGoods()
     {
         container.SetActive(false);
-        GameObject go = GameObject.Instantiate(goodsPrefab, container.transform.position, container.transform.rotation);
+        GameObject.Instantiate(goodsPrefab, container.transform.position, container.transform.rotation);
         
     }
 }

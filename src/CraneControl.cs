@@ -128,7 +128,7 @@ public class CraneControl : MonoBehaviour
             // lags behind the cord end by discSmoothDampDuration.
             discArmConnectRoot.position = discArmConnectTarget.position;
 
-            disc.transform.rotation = discArmConnectRoot.transform.rotation;
+            disc.transform.rotation = discArmConnectRoot.rotation;
             disc.transform.position = Vector3.SmoothDamp(disc.transform.position, discCrodItem.transform.position, ref discNowSmoothDampSpeed, discSmoothDampDuration, float.MaxValue);
         }
 
@@ -209,7 +209,7 @@ public class CraneControl : MonoBehaviour
         
         // Upper cord limit is the arm tip height minus a ground margin, less the cargo height when
         // loaded. Example: tip at 6, offset 0.01 and cargo height 1.5 give 4.49.
-        discCrodLimit.y = discArmConnectTarget.transform.position.y - discMinGroudOffset;
+        discCrodLimit.y = discArmConnectTarget.position.y - discMinGroudOffset;
         if (disc.currentCargo!=null)
         {
             discCrodLimit.y -= disc.currentCargo.height;
@@ -296,13 +296,13 @@ public class CraneControl : MonoBehaviour
            
             GetComponent<RCCCarControllerV2>().canControl = false;
             GetComponent<RCCCarControllerV2>().speed = 0;
-            GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+            GetComponent<Rigidbody>().velocity = Vector3.zero;
             
             // The original parent and local pose are captured only the first time so repeated
             // opens do not overwrite them.
             if (targetParent ==null)
                 {
-                targetParent = craneRootItem.transform.parent;
+                targetParent = craneRootItem.parent;
                     craneItemLocalPosition = craneRootItem.localPosition;
                     craneItemLocalRotaiton=craneRootItem.localRotation.eulerAngles;
                 }
@@ -383,8 +383,7 @@ public class CraneControl : MonoBehaviour
                 
                 handerStretchInput.x *= handerStretchInputScale.x;
                 // Cord input is inverted, so a positive axis shortens the cord.
-                handerStretchInput.y = craneCordVerticalNum;
-                handerStretchInput.y = -handerStretchInput.y;
+                handerStretchInput.y = -craneCordVerticalNum;
                 handerStretchInput.y *= handerStretchInputScale.y;
 
                 if (Mathf.Abs(craneRotationInput.x) < controlInputMinOffset)

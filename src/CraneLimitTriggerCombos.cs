@@ -104,8 +104,7 @@ public class CraneLimitTriggerCombos : MonoBehaviour
         if (inReverse != flag)
         {
             inReverse = flag;
-            CraneLimitTrigger temp = null;
-            temp = forward;
+            CraneLimitTrigger temp = forward;
             forward = backward;
             backward = temp;
             temp = left;
@@ -122,7 +121,7 @@ public class CraneLimitTriggerCombos : MonoBehaviour
         Transform tempTrans = transform.FindChild(childName);
         if(tempTrans!= null)
         {
-            result = (tempTrans.GetComponent<CraneLimitTrigger>());
+            result = tempTrans.GetComponent<CraneLimitTrigger>();
         }
         return result;
     }

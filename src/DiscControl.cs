@@ -98,9 +98,9 @@ public class DiscControl : MonoBehaviour
         currentCargo.SetNotAlone();
         // The adjust root copies the cargo's heading before parenting. Parenting with world pose
         // kept then leaves the cargo's rotation unchanged, and later turning starts from it.
-        cargoRotationAdjustRoot.transform.eulerAngles = currentCargo.transform.eulerAngles;
+        cargoRotationAdjustRoot.eulerAngles = currentCargo.transform.eulerAngles;
         currentCargo.transform.SetParent(cargoConnectRoot, true);
-        currentCargo.transform.localPosition = Vector3.zero + currentCargo.positionOffset;
+        currentCargo.transform.localPosition = currentCargo.positionOffset;
     }
 
     public void DoUnAttact()
@@ -168,7 +168,7 @@ public class DiscControl : MonoBehaviour
 
     void Update()
     {
-        nowEuler = cargoRotationAdjustRoot.transform.eulerAngles;
+        nowEuler = cargoRotationAdjustRoot.eulerAngles;
         if (currentCargo != null && parkCenterTrigger.target != null && cargoRotationAdjustRoot != null)
         {
             targetEuler = parkCenterTrigger.target.transform.eulerAngles.y;
@@ -188,7 +188,7 @@ public class DiscControl : MonoBehaviour
 
             // The SmoothDamp velocity is kept in a field between frames. The turn takes roughly
             // adjustRotationDuration and is capped at adjustRotaitonMaxSpeed degrees per second.
-            cargoRotationAdjustRoot.transform.rotation = Quaternion.Euler
+            cargoRotationAdjustRoot.rotation = Quaternion.Euler
                 (
                 nowEuler.x,
                 Mathf.SmoothDamp(nowEuler.y, targetEuler, ref adjustRotaitonVelocity, adjustRotationDuration, adjustRotaitonMaxSpeed),
