@@ -142,12 +142,9 @@ public class CraneControl : MonoBehaviour
     public bool IsCraneMoveing()
     {
         bool result = false;
-        if (result == false)
+        if (openCraneSequenceAction.inSequenceActionState || closeCraneSequenceAction.inSequenceActionState)
         {
-            if (openCraneSequenceAction.inSequenceActionState || closeCraneSequenceAction.inSequenceActionState)
-            {
-                result = true;
-            }
+            result = true;
         }
 
         if (result == false)
@@ -176,16 +173,7 @@ public class CraneControl : MonoBehaviour
 
     public bool IsCraneInProsess()
     {
-        bool result = false;
-        if (result == false)
-        {
-            if (openCraneSequenceAction.inSequenceActionState || closeCraneSequenceAction.inSequenceActionState)
-            {
-                result = true;
-            }
-        }
-
-        return result;
+        return openCraneSequenceAction.inSequenceActionState || closeCraneSequenceAction.inSequenceActionState;
     }
 
     public void ToggleMoveSound(bool playFlag)

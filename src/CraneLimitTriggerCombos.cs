@@ -272,12 +272,9 @@ public class CraneLimitTriggerCombos : MonoBehaviour
     public bool LimitFlag()
     {
         bool result = false;
-        if (!result)
+        if (forward.hitCount > 0)
         {
-            if (forward.hitCount > 0)
-            {
-                result = true;
-            }
+            result = true;
         }
         if (!result)
         {
